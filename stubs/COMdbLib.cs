@@ -191,49 +191,22 @@ namespace Vector.COMdbLib
 	}
 
 	/// <summary>
-	/// An environment variable; Min and Max count only where MinMaxDefined is set.
+	/// An environment variable.
 	/// </summary>
-	public class EnvVar : IEnvVar
+	public class EnvVar : DefinedRange, IEnvVar
 	{
-        public bool MinMaxDefined { get; set; }
-        public double Min { get; set; }
-        public double Max { get; set; }
-
-        public bool HasMinMaxDefined()
-        {
-            return MinMaxDefined;
-        }
-
-        public string GetDisplayedMin()
-        {
-            return DisplayedLimit.Text(MinMaxDefined ? Min : (double?)null);
-        }
-
-        public string GetDisplayedMax()
-        {
-            return DisplayedLimit.Text(MinMaxDefined ? Max : (double?)null);
-        }
 	}
 
 	/// <summary>
-	/// A signal; Min and Max count only where MinMaxDefined is set. Its raw values convert as
-	/// raw x Factor + Offset.
+	/// A signal whose raw values convert as raw x Factor + Offset.
 	/// </summary>
-	public class Signal : ISignal
+	public class Signal : DefinedRange, ISignal
 	{
-        public bool MinMaxDefined { get; set; }
-        public double Min { get; set; }
-        public double Max { get; set; }
         public bool MaxBasedMinDeduction { get; set; }
         public bool IsSigned { get; set; }
         public UInt32 Bitcount { get; set; }
         public double Factor { get; set; } = 1;
         public double Offset { get; set; }
-
-        public bool HasMinMaxDefined()
-        {
-            return MinMaxDefined;
-        }
 
         public bool HasMaxBasedMinDeduction()
         {
@@ -253,16 +226,6 @@ namespace Vector.COMdbLib
         public double ConvertToRange(double raw)
         {
             return raw * Factor + Offset;
-        }
-
-        public string GetDisplayedMin()
-        {
-            return DisplayedLimit.Text(MinMaxDefined ? Min : (double?)null);
-        }
-
-        public string GetDisplayedMax()
-        {
-            return DisplayedLimit.Text(MinMaxDefined ? Max : (double?)null);
         }
 	}
 }

@@ -76,7 +76,7 @@ namespace Vector.CANoe.FunctionBus
 	}
 
 	/// <summary>
-	/// A data type of the given kind that is not an integer.
+	/// A data type of the given kind; an integer one is an IntegerDataType.
 	/// </summary>
 	public class DataType : IDataType
 	{
@@ -116,7 +116,6 @@ namespace Vector.CANoe.FunctionBus
             }
             return raw * encodings[0].Factor + encodings[0].Offset;
         }
-
 	}
 
 	/// <summary>
@@ -144,14 +143,12 @@ namespace Vector.CANoe.FunctionBus
 	}
 
 	/// <summary>
-	/// A semantic data type; a null Min or Max is not defined.
+	/// A semantic data type.
 	/// </summary>
-	public class SemanticDataType : ISemanticDataType
+	public class SemanticDataType : OptionalLimits, ISemanticDataType
 	{
         public IDataType DataType { get; set; }
         public NumericProperties NumericProperties { get; set; }
-        public double? Min { get; set; }
-        public double? Max { get; set; }
         public bool MaxBasedMinDeduction { get; set; }
 
         public bool HasMin()
@@ -159,19 +156,9 @@ namespace Vector.CANoe.FunctionBus
             return Min.HasValue;
         }
 
-        public double GetMin()
-        {
-            return Min.GetValueOrDefault();
-        }
-
         public bool HasMax()
         {
             return Max.HasValue;
-        }
-
-        public double GetMax()
-        {
-            return Max.GetValueOrDefault();
         }
 
         public bool HasMaxBasedMinDeduction()
@@ -183,25 +170,13 @@ namespace Vector.CANoe.FunctionBus
         {
             return LinearEncoding.Convert(NumericProperties?.ImplToPhysEncodings?.LinearEncodings?.Encodings, raw);
         }
-
-        public string GetDisplayedMin()
-        {
-            return DisplayedLimit.Text(Min);
-        }
-
-        public string GetDisplayedMax()
-        {
-            return DisplayedLimit.Text(Max);
-        }
 	}
 
 	/// <summary>
-	/// A struct member; a null Min or Max is not defined.
+	/// A struct member.
 	/// </summary>
-	public class Member : IMember
+	public class Member : OptionalLimits, IMember
 	{
-        public double? Min { get; set; }
-        public double? Max { get; set; }
         public bool MaxBasedMinDeduction { get; set; }
         public bool IsSigned { get; set; }
         public UInt32 BitCount { get; set; }
@@ -217,16 +192,6 @@ namespace Vector.CANoe.FunctionBus
             get { return Max.HasValue; }
         }
 
-        public double GetMin()
-        {
-            return Min.GetValueOrDefault();
-        }
-
-        public double GetMax()
-        {
-            return Max.GetValueOrDefault();
-        }
-
         public bool HasMaxBasedMinDeduction()
         {
             return MaxBasedMinDeduction;
@@ -235,16 +200,6 @@ namespace Vector.CANoe.FunctionBus
         public double ConvertToRange(double raw)
         {
             return LinearEncoding.Convert(LinearEncodings, raw);
-        }
-
-        public string GetDisplayedMin()
-        {
-            return DisplayedLimit.Text(Min);
-        }
-
-        public string GetDisplayedMax()
-        {
-            return DisplayedLimit.Text(Max);
         }
 	}
 }

@@ -18,13 +18,10 @@ namespace Vector.CANoe.SystemVariables
 	}
 
 	/// <summary>
-	/// A system variable; a null Min or Max is not defined.
+	/// A system variable.
 	/// </summary>
-	public class SystemVariable : ISystemVariable
+	public class SystemVariable : OptionalLimits, ISystemVariable
 	{
-        public double? Min { get; set; }
-        public double? Max { get; set; }
-
         public bool HasMinValue
         {
             get { return Min.HasValue; }
@@ -33,26 +30,6 @@ namespace Vector.CANoe.SystemVariables
         public bool HasMaxValue
         {
             get { return Max.HasValue; }
-        }
-
-        public double GetMin()
-        {
-            return Min.GetValueOrDefault();
-        }
-
-        public double GetMax()
-        {
-            return Max.GetValueOrDefault();
-        }
-
-        public string GetDisplayedMin()
-        {
-            return DisplayedLimit.Text(Min);
-        }
-
-        public string GetDisplayedMax()
-        {
-            return DisplayedLimit.Text(Max);
         }
 	}
 }
