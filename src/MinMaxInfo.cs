@@ -414,13 +414,12 @@ namespace Vector.CANalyzer.ValueObjects
                 obj = structMember.HasMinValue;
             }
 
-            // A null member gives obj null, which converts to false, but the following call then
-            // dereferences the null member.
+            // A null member gives obj null, which converts to false, and then counts as Arbitrary.
             if (Convert.ToBoolean(obj))
             {
                 return RangeMinMaxType.Defined;
             }
-            if (!structMember.HasMaxBasedMinDeduction())
+            if (structMember == null || !structMember.HasMaxBasedMinDeduction())
             {
                 return RangeMinMaxType.Arbitrary;
             }
@@ -503,7 +502,7 @@ namespace Vector.CANalyzer.ValueObjects
             {
                 return RangeMinMaxType.Defined;
             }
-            if (!structMember.HasMaxBasedMinDeduction())
+            if (structMember == null || !structMember.HasMaxBasedMinDeduction())
             {
                 return RangeMinMaxType.Arbitrary;
             }

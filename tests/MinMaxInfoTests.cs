@@ -99,6 +99,7 @@ namespace Vector.CANalyzer.ValueObjects.Tests
             AssertTypes(RangeMinMaxType.Defined, MinMaxInfo.GetRangeMinType(definedMember), MinMaxInfo.GetRangeMaxType(definedMember));
             AssertTypes(RangeMinMaxType.Calculated, MinMaxInfo.GetRangeMinType(calculatedMember), MinMaxInfo.GetRangeMaxType(calculatedMember));
             AssertTypes(RangeMinMaxType.Arbitrary, MinMaxInfo.GetRangeMinType(arbitraryMember), MinMaxInfo.GetRangeMaxType(arbitraryMember));
+            AssertTypes(RangeMinMaxType.Arbitrary, MinMaxInfo.GetRangeMinType((IMember)null), MinMaxInfo.GetRangeMaxType((IMember)null));
             AssertTypes(RangeMinMaxType.Defined, MinMaxInfo.GetRangeMinType(definedSysVar), MinMaxInfo.GetRangeMaxType(definedSysVar));
             AssertTypes(RangeMinMaxType.Arbitrary, MinMaxInfo.GetRangeMinType(arbitrarySysVar), MinMaxInfo.GetRangeMaxType(arbitrarySysVar));
             AssertTypes(RangeMinMaxType.Defined, MinMaxInfo.GetRangeMinType(definedEnvVar), MinMaxInfo.GetRangeMaxType(definedEnvVar));
