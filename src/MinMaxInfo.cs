@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
-using System.Runtime;
-using System.Runtime.CompilerServices;
 using Vector.CANoe.FunctionBus;
 using Vector.CANoe.SystemVariables;
 using Vector.COMdbLib;
