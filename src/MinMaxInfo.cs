@@ -25,7 +25,7 @@ namespace Vector.CANalyzer.ValueObjects
 
         public static double GetRangeMin(ISemanticDataType dataType)
         {
-            double num;
+            double rawMin;
             if (dataType == null)
             {
                 return MinMaxInfo.ARBITRARY_MIN;
@@ -63,39 +63,38 @@ namespace Vector.CANalyzer.ValueObjects
             }
             else
             {
-                IIntegerDataType dataType2 = dataType.DataType as IIntegerDataType;
+                IIntegerDataType integerType = dataType.DataType as IIntegerDataType;
 
-                UInt32 bitCount = dataType2.BitCount;
+                UInt32 bitCount = integerType.BitCount;
                 // A zero bit width gives a raw minimum of zero rather than a shift by -1.
                 if (bitCount == 0)
                 {
-                    num = 0;
+                    rawMin = 0;
                 }
                 else
                 {
-                    bool isSigned = dataType2.IsSigned;
-                    if (!isSigned)
+                    if (!integerType.IsSigned)
                     {
-                        num = 0;
+                        rawMin = 0;
                     }
                     else
                     {
                         // For a signed width n the lowest raw value is -2^(n-1), e.g. 8 bits gives
                         // -128; a 64-bit width gives long.MinValue.
-                        num = (double)(-1L << (int)(bitCount - 1));
+                        rawMin = (double)(-1L << (int)(bitCount - 1));
                     }
                 }
                 // The raw bit-width limit is passed through ConvertToRange before it is returned.
-                return dataType.ConvertToRange(num);
+                return dataType.ConvertToRange(rawMin);
             }
         }
 
         public static double GetRangeMin(IDataTypeDeclaration dtDecl)
         {
-            double num = MinMaxInfo.ARBITRARY_MIN;
+            double rangeMin = MinMaxInfo.ARBITRARY_MIN;
             if (dtDecl == null)
             {
-                return num;
+                return rangeMin;
             }
             if (dtDecl.HasDefinedMinMax())
             {
@@ -108,15 +107,15 @@ namespace Vector.CANalyzer.ValueObjects
                     for (uint i = 0; i < linearEncodings.Count; i++)
                     {
                         long lowerBound = linearEncodings.get_LinearEncoding(i).LowerBound;
-                        double num1 = 0;
+                        double physMin = 0;
                         // Encodings whose lower bound fails raw-to-physical conversion are
                         // skipped.
-                        if (signalEncodingAccess.ValueConversion.Raw2PhysInt64(lowerBound, ref num1) == SigvalueResult.SIGVALUE_RESULT_OK)
+                        if (signalEncodingAccess.ValueConversion.Raw2PhysInt64(lowerBound, ref physMin) == SigvalueResult.SIGVALUE_RESULT_OK)
                         {
                             // The first successful conversion replaces the fallback; later ones
                             // keep the smallest. If no conversion succeeds, ARBITRARY_MIN is
                             // returned even though the limit counts as defined.
-                            num = (converted == 0 ? num1 : Math.Min(num, num1));
+                            rangeMin = (converted == 0 ? physMin : Math.Min(rangeMin, physMin));
                             converted++;
                         }
                     }
@@ -124,22 +123,20 @@ namespace Vector.CANalyzer.ValueObjects
             }
             else if (dtDecl.HasCalculatedMinMax())
             {
-                num = dtDecl.GetDataTypeCalculatedMin();
+                rangeMin = dtDecl.GetDataTypeCalculatedMin();
             }
-            return num;
+            return rangeMin;
         }
 
         public static double GetRangeMin(IMember structMember)
         {
-            double num;
+            double rawMin;
             if (structMember == null)
             {
                 return MinMaxInfo.ARBITRARY_MIN;
             }
             // HasMinValue is read as an object and converted, so a null result counts as false.
-            object obj = structMember.HasMinValue;
-
-            if (Convert.ToBoolean(obj))
+            if (Convert.ToBoolean(structMember.HasMinValue))
             {
                 return structMember.GetMin();
             }
@@ -171,22 +168,21 @@ namespace Vector.CANalyzer.ValueObjects
                 UInt32 bitCount = structMember.BitCount;
                 if (bitCount == 0)
                 {
-                    num = 0;
+                    rawMin = 0;
                 }
                 else
                 {
-                    bool isSigned = structMember.IsSigned;
-                    if (!isSigned)
+                    if (!structMember.IsSigned)
                     {
-                        num = 0;
+                        rawMin = 0;
                     }
                     else
                     {
                         // Same bit-width rule as for data types: 16 signed bits give -32768.
-                        num = (double)(-1L << (int)(bitCount - 1));
+                        rawMin = (double)(-1L << (int)(bitCount - 1));
                     }
                 }
-                return structMember.ConvertToRange(num);
+                return structMember.ConvertToRange(rawMin);
             }
         }
 
@@ -211,7 +207,7 @@ namespace Vector.CANalyzer.ValueObjects
 
         public static double GetRangeMin(ISignal signal)
         {
-            double num;
+            double rawMin;
             if (signal == null)
             {
                 return MinMaxInfo.ARBITRARY_MIN;
@@ -238,23 +234,22 @@ namespace Vector.CANalyzer.ValueObjects
                 UInt32 bitcount = signal.Bitcount;
                 if (bitcount == 0)
                 {
-                    num = 0;
+                    rawMin = 0;
                 }
                 else
                 {
-                    bool flag = signal.IsSigned;
-                    if (!flag)
+                    if (!signal.IsSigned)
                     {
-                        num = 0;
+                        rawMin = 0;
                     }
                     else
                     {
                         // For example, a 12-bit signed signal gives a raw minimum of -2048 before
                         // conversion.
-                        num = (double)(-1L << (int)(bitcount - 1));
+                        rawMin = (double)(-1L << (int)(bitcount - 1));
                     }
                 }
-                return signal.ConvertToRange(num);
+                return signal.ConvertToRange(rawMin);
             }
         }
 
@@ -272,19 +267,19 @@ namespace Vector.CANalyzer.ValueObjects
             {
                 return MinMaxInfo.ARBITRARY_MAX;
             }
-            IIntegerDataType dataType2 = dataType.DataType as IIntegerDataType;
+            IIntegerDataType integerType = dataType.DataType as IIntegerDataType;
             
             // CalcDefaultRangeMax derives the raw upper limit from bit width and signedness before
             // conversion.
-            return dataType.ConvertToRange(DefMinMaxInfo.CalcDefaultRangeMax(dataType2.BitCount, dataType2.IsSigned));
+            return dataType.ConvertToRange(DefMinMaxInfo.CalcDefaultRangeMax(integerType.BitCount, integerType.IsSigned));
         }
 
         public static double GetRangeMax(IDataTypeDeclaration dtDecl)
         {
-            double num = MinMaxInfo.ARBITRARY_MAX;
+            double rangeMax = MinMaxInfo.ARBITRARY_MAX;
             if (dtDecl == null)
             {
-                return num;
+                return rangeMax;
             }
             if (dtDecl.HasDefinedMinMax())
             {
@@ -296,12 +291,12 @@ namespace Vector.CANalyzer.ValueObjects
                     for (uint i = 0; i < linearEncodings.Count; i++)
                     {
                         long upperBound = linearEncodings.get_LinearEncoding(i).UpperBound;
-                        double num1 = 0;
-                        if (signalEncodingAccess.ValueConversion.Raw2PhysInt64(upperBound, ref num1) == SigvalueResult.SIGVALUE_RESULT_OK)
+                        double physMax = 0;
+                        if (signalEncodingAccess.ValueConversion.Raw2PhysInt64(upperBound, ref physMax) == SigvalueResult.SIGVALUE_RESULT_OK)
                         {
                             // The first successful conversion replaces the fallback; later ones
                             // keep the largest. Failed conversions are skipped.
-                            num = (converted == 0 ? num1 : Math.Max(num, num1));
+                            rangeMax = (converted == 0 ? physMax : Math.Max(rangeMax, physMax));
                             converted++;
                         }
                     }
@@ -309,9 +304,9 @@ namespace Vector.CANalyzer.ValueObjects
             }
             else if (dtDecl.HasCalculatedMinMax())
             {
-                num = dtDecl.GetDataTypeCalculatedMax();
+                rangeMax = dtDecl.GetDataTypeCalculatedMax();
             }
-            return num;
+            return rangeMax;
         }
 
         public static double GetRangeMax(IMember structMember)
@@ -320,11 +315,9 @@ namespace Vector.CANalyzer.ValueObjects
             {
                 return MinMaxInfo.ARBITRARY_MAX;
             }
-            object obj = structMember.HasMaxValue;
-
             // A direct cast is used here, so a null HasMaxValue throws where the min overload
             // would treat it as false.
-            if ((bool)obj)
+            if ((bool)structMember.HasMaxValue)
             {
                 return structMember.GetMax();
             }
@@ -405,14 +398,15 @@ namespace Vector.CANalyzer.ValueObjects
 
         public static RangeMinMaxType GetRangeMinType(IMember structMember)
         {
-            object obj = null;
+            object hasMinValue = null;
             if (structMember != null)
             {
-                obj = structMember.HasMinValue;
+                hasMinValue = structMember.HasMinValue;
             }
 
-            // A null member gives obj null, which converts to false, and then counts as Arbitrary.
-            if (Convert.ToBoolean(obj))
+            // A null member gives hasMinValue null, which converts to false, and then counts as
+            // Arbitrary.
+            if (Convert.ToBoolean(hasMinValue))
             {
                 return RangeMinMaxType.Defined;
             }
@@ -489,13 +483,13 @@ namespace Vector.CANalyzer.ValueObjects
 
         public static RangeMinMaxType GetRangeMaxType(IMember structMember)
         {
-            object obj = null;
+            object hasMaxValue = null;
             if (structMember != null)
             {
-                obj = structMember.HasMaxValue;
+                hasMaxValue = structMember.HasMaxValue;
             }
 
-            if (Convert.ToBoolean(obj))
+            if (Convert.ToBoolean(hasMaxValue))
             {
                 return RangeMinMaxType.Defined;
             }
