@@ -22,10 +22,10 @@ namespace Vector.CANalyzer.ValueObjects
             if (isSigned)
             {
                 // For example 8 bits give 127 and 64 bits give long.MaxValue.
-                return (double)(long.MaxValue >> (int)(64 - bitCount));
+                return long.MaxValue >> (int)(64 - bitCount);
             }
             // For example 8 bits give 255 and 64 bits give ulong.MaxValue.
-            return (double)(ulong.MaxValue >> (int)(64 - bitCount));
+            return ulong.MaxValue >> (int)(64 - bitCount);
         }
 	}
 }

@@ -81,7 +81,7 @@ namespace Vector.CANalyzer.ValueObjects
                     {
                         // For a signed width n the lowest raw value is -2^(n-1), e.g. 8 bits gives
                         // -128; a 64-bit width gives long.MinValue.
-                        rawMin = (double)(-1L << (int)(bitCount - 1));
+                        rawMin = -1L << (int)(bitCount - 1);
                     }
                 }
                 // The raw bit-width limit is passed through ConvertToRange before it is returned.
@@ -151,7 +151,7 @@ namespace Vector.CANalyzer.ValueObjects
                     if (structMember.LinearEncodings != null)
                     {
                         LinearEncoding[] linearEncodings = structMember.LinearEncodings;
-                        for (int i = 0; i < (int)linearEncodings.Length; i++)
+                        for (int i = 0; i < linearEncodings.Length; i++)
                         {
                             LinearEncoding linearEncoding = linearEncodings[i];
                             if (linearEncoding.Factor < 0 || linearEncoding.Offset < 0)
@@ -179,7 +179,7 @@ namespace Vector.CANalyzer.ValueObjects
                     else
                     {
                         // Same bit-width rule as for data types: 16 signed bits give -32768.
-                        rawMin = (double)(-1L << (int)(bitCount - 1));
+                        rawMin = -1L << (int)(bitCount - 1);
                     }
                 }
                 return structMember.ConvertToRange(rawMin);
@@ -246,7 +246,7 @@ namespace Vector.CANalyzer.ValueObjects
                     {
                         // For example, a 12-bit signed signal gives a raw minimum of -2048 before
                         // conversion.
-                        rawMin = (double)(-1L << (int)(bitcount - 1));
+                        rawMin = -1L << (int)(bitcount - 1);
                     }
                 }
                 return signal.ConvertToRange(rawMin);
@@ -585,11 +585,11 @@ namespace Vector.CANalyzer.ValueObjects
             {
                 // Both formats follow the current culture, so the decimal separator varies with
                 // locale.
-                return string.Format(CultureInfo.CurrentCulture, "{0:F}", new object[] { rangeMin });
+                return string.Format(CultureInfo.CurrentCulture, "{0:F}", rangeMin);
             }
             else
             {
-                return string.Format(CultureInfo.CurrentCulture, "{0:E}", new object[] { rangeMin });
+                return string.Format(CultureInfo.CurrentCulture, "{0:E}", rangeMin);
             }
         }
 
@@ -629,11 +629,11 @@ namespace Vector.CANalyzer.ValueObjects
             }
             if (!(Math.Abs(rangeMax) > 4.294967295E+09))
             {
-                return string.Format(CultureInfo.CurrentCulture, "{0:F}", new object[] { rangeMax });
+                return string.Format(CultureInfo.CurrentCulture, "{0:F}", rangeMax);
             }
             else
             {
-                return string.Format(CultureInfo.CurrentCulture, "{0:E}", new object[] { rangeMax });
+                return string.Format(CultureInfo.CurrentCulture, "{0:E}", rangeMax);
             }
         }
 
