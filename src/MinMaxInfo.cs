@@ -581,7 +581,7 @@ namespace Vector.CANalyzer.ValueObjects
             // Values whose magnitude is up to 4294967295, the largest unsigned 32-bit value, use
             // fixed-point format; larger ones switch to exponential notation so the text stays
             // short.
-            if (!(Math.Abs(rangeMin) > 4.294967295E+09))
+            if (!(Math.Abs(rangeMin) > UInt32.MaxValue))
             {
                 // Both formats follow the current culture, so the decimal separator varies with
                 // locale.
@@ -627,7 +627,7 @@ namespace Vector.CANalyzer.ValueObjects
             {
                 return "--";
             }
-            if (!(Math.Abs(rangeMax) > 4.294967295E+09))
+            if (!(Math.Abs(rangeMax) > UInt32.MaxValue))
             {
                 return string.Format(CultureInfo.CurrentCulture, "{0:F}", rangeMax);
             }
