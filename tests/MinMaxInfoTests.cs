@@ -8,8 +8,8 @@ using Xunit;
 namespace Vector.CANalyzer.ValueObjects.Tests
 {
 	/// <summary>
-	/// The jobs of MinMaxInfo and the rules they rest on, in one class so that the tests that change
-	/// the fallback or the culture do not run beside the others.
+	/// What MinMaxInfo gives for each kind of source and the rules behind it, in one class so that
+	/// the tests that change the fallback or the culture do not run beside the others.
 	/// </summary>
 	public class MinMaxInfoTests
 	{
